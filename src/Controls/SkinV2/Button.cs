@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Extended;
 using System.Windows.Forms;
-using UIKit.Extensions;
 using UIKit.Util;
 
 namespace UIKit.Controls.SkinV2

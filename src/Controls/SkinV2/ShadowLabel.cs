@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using UIKit.Extensions;
 using UIKit.Util;
 
 namespace UIKit.Controls.SkinV2
