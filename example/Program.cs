@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using UIKit;
 using UIKit.Controls.SkinV2;
 using UIKit.Controls.SkinV2.Signup;
 using UIKit.SkinV3;
