@@ -27,13 +27,13 @@ namespace UIKit.Tests {
             using (var button = new FlatButton()) {
                 Color back = button.BackColor;
                 Ui.Raise(button, "OnMouseEnter", EventArgs.Empty);
-                Assert.True(Ui.Same(back, Ui.Draw(button).GetPixel(0, 20)));
+                Assert.True(Ui.Same(back, Ui.Pixel(button, 0, 20)));
 
                 button.HoverColor = Color.Red;
-                Assert.True(Ui.Same(Color.Red, Ui.Draw(button).GetPixel(0, 20)));
+                Assert.True(Ui.Same(Color.Red, Ui.Pixel(button, 0, 20)));
 
                 Ui.Raise(button, "OnMouseLeave", EventArgs.Empty);
-                Assert.True(Ui.Same(back, Ui.Draw(button).GetPixel(0, 20)));
+                Assert.True(Ui.Same(back, Ui.Pixel(button, 0, 20)));
             }
         }
     }

@@ -24,30 +24,24 @@ namespace UIKit.Tests {
             }
         }
 
-        static Color DrawnPixel(Control bar, int x) {
-            using (var bitmap = Ui.Draw(bar)) {
-                return bitmap.GetPixel(x, bar.Height / 2);
-            }
-        }
-
         [Fact]
         public void ValueAndSubBarValueFillTheirShareOfTheWidth() {
             using (var bar = new SkinProgressBar { AnimateProgress = false, Size = new Size(201, 20) }) {
                 bar.value = 0.5f;
                 Assert.Equal(99 + 2, DrawnEnd(bar));
-                Assert.True(Ui.Same(GreenBorder, DrawnPixel(bar, 99 + 1)));
+                Assert.True(Ui.Same(GreenBorder, Ui.Pixel(bar, 99 + 1, 10)));
 
                 bar.value = 0;
                 Assert.Equal(0, DrawnEnd(bar));
 
                 bar.subBarValue = 0.25f;
                 Assert.Equal(49 + 2, DrawnEnd(bar));
-                Assert.False(Ui.Same(GreenBorder, DrawnPixel(bar, 49 + 1)));
+                Assert.False(Ui.Same(GreenBorder, Ui.Pixel(bar, 49 + 1, 10)));
 
                 bar.subBarValue = -1;
                 bar.value = 3;
-                Assert.True(Ui.Same(GreenBorder, DrawnPixel(bar, 201 - 1)));
-                Assert.True(Ui.Same(GreenBorder, DrawnPixel(bar, 1)));
+                Assert.True(Ui.Same(GreenBorder, Ui.Pixel(bar, 201 - 1, 10)));
+                Assert.True(Ui.Same(GreenBorder, Ui.Pixel(bar, 1, 10)));
             }
         }
 
@@ -73,7 +67,7 @@ namespace UIKit.Tests {
             using (var bar = new SkinProgressBar { AnimateProgress = false, Size = new Size(201, 20) }) {
                 bar.value = 0.5f;
                 bar.colorThemeType = SkinProgressBar.ColorThemeType.BLUE;
-                Assert.True(Ui.Same(Color.FromArgb(60, 148, 215), DrawnPixel(bar, 99 + 1)));
+                Assert.True(Ui.Same(Color.FromArgb(60, 148, 215), Ui.Pixel(bar, 99 + 1, 10)));
             }
         }
 

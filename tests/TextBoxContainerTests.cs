@@ -61,9 +61,7 @@ namespace UIKit.Tests {
                 }
 
                 box.IconImage = icon;
-                using (var bitmap = Ui.Draw(box)) {
-                    Assert.True(Ui.Same(Color.Blue, bitmap.GetPixel(15, 9)));
-                }
+                Assert.True(Ui.Same(Color.Blue, Ui.Pixel(box, 15, 9)));
             }
         }
     }

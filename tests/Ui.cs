@@ -42,6 +42,12 @@ namespace UIKit.Tests {
             return bitmap;
         }
 
+        public static Color Pixel(Control control, int x, int y) {
+            using (var bitmap = Draw(control)) {
+                return bitmap.GetPixel(x, y);
+            }
+        }
+
         public static bool Same(Color expected, Color actual) {
             return expected.ToArgb() == actual.ToArgb();
         }
