@@ -17,6 +17,7 @@ namespace UIKit.Example {
             var form = new Form { Text = "UIKit example", ClientSize = new Size(640, 420), BackColor = Color.FromArgb(240, 244, 247) };
 
             // The SkinV2 Buttons, one a style; the last one sizes itself to its text.
+            EventHandler printClick = (s, e) => Console.WriteLine("Button clicked: " + ((UIKit.Controls.SkinV2.Button) s).text);
             var styles = new[] {
                 ButtonStyleFactory.ButtonStyles.Blue, ButtonStyleFactory.ButtonStyles.Green,
                 ButtonStyleFactory.ButtonStyles.Red, ButtonStyleFactory.ButtonStyles.YellowMono
@@ -26,14 +27,14 @@ namespace UIKit.Example {
                     Location = new Point(10 + i * 130, 10), Size = new Size(120, 34),
                     predifinedButtonStyle = styles[i], text = styles[i].ToString()
                 };
-                button.Click += (s, e) => Console.WriteLine("Button clicked: " + ((UIKit.Controls.SkinV2.Button) s).text);
+                button.Click += printClick;
                 form.Controls.Add(button);
             }
             var autoWidthButton = new UIKit.Controls.SkinV2.Button {
                 Location = new Point(530, 10), Size = new Size(100, 34),
                 predifinedButtonStyle = ButtonStyleFactory.ButtonStyles.Yellow, autoWidth = true, text = "Auto"
             };
-            autoWidthButton.Click += (s, e) => Console.WriteLine("Button clicked: " + autoWidthButton.text);
+            autoWidthButton.Click += printClick;
             form.Controls.Add(autoWidthButton);
 
             // The Panel's fill shows while its own BackColor is transparent.
