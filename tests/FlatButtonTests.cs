@@ -9,16 +9,18 @@ using Xunit;
 namespace UIKit.Tests {
     public class FlatButtonTests {
         [Fact]
-        public void TextIsTheCaptionAndACaptionClickIsTheButtonsMouseClick() {
+        public void TextIsTheCaptionAndACaptionClickIsTheButtonsClickAndMouseClick() {
             using (var button = new FlatButton { Text = "Sign up" }) {
                 var caption = Assert.IsType<ShadowLabel>(Assert.Single(button.Controls.Cast<Control>()));
                 Assert.Equal("Sign up", caption.text);
                 Assert.Equal("Sign up", button.Text);
 
-                object sender = null;
+                object sender = null, clickSender = null;
                 button.MouseClick += (s, e) => sender = s;
+                button.Click += (s, e) => clickSender = s;
                 Ui.Raise(caption, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
                 Assert.Same(button, sender);
+                Assert.Same(button, clickSender);
             }
         }
 

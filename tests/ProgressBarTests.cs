@@ -1,4 +1,7 @@
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using SkinProgressBar = UIKit.Controls.SkinV2.ProgressBar;
@@ -69,6 +72,19 @@ namespace UIKit.Tests {
                 bar.colorThemeType = SkinProgressBar.ColorThemeType.BLUE;
                 Assert.True(Ui.Same(Color.FromArgb(60, 148, 215), Ui.Pixel(bar, 99 + 1, 10)));
             }
+        }
+
+        [Fact]
+        public void ClosingTheFormStopsTheRepaintTimerAndBothThreads() {
+            var bar = new SkinProgressBar();
+            var form = Ui.Show(bar);
+            object Field(string name) => typeof(SkinProgressBar).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+            var timer = (System.Windows.Forms.Timer) Field("refreshTimer");
+            var threads = new[] { "patternAnimationThread", "progressAnimationThread" }.Select(name => (Thread) Field(name)).ToArray();
+
+            form.Dispose();
+            Assert.False(timer.Enabled);
+            Assert.All(threads, thread => Assert.True(thread.Join(2000)));
         }
 
         [Fact]

@@ -45,6 +45,7 @@ namespace UIKit.Tests {
             Assert.Equal(fitted / 2, ScaledSize(0, fitted / 2), 3);
             Assert.Equal(fitted * 2, ScaledSize(-fitted * 2, 0), 3);
             Assert.Equal(7, ScaledSize(7, 7), 3);
+            Assert.Equal(10, ScaledSize(8, 5), 3);
         }
     }
 }

@@ -29,6 +29,11 @@ namespace UIKit.Tests {
                 Assert.False(box.textBox.UseSystemPasswordChar);
                 Assert.Equal("", box.Text);
             }
+
+            using (var box = new TextBoxContainer { usePasswordChar = true }) {
+                Ui.Raise(box.textBox, "OnEnter", EventArgs.Empty);
+                Assert.True(box.textBox.UseSystemPasswordChar);
+            }
         }
 
         [Fact]

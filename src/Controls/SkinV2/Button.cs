@@ -98,12 +98,12 @@ namespace UIKit.Controls.SkinV2
     public string text {
       get => _text;
       set {
-        if (_text == value) {
+        if (_text == value && !this.InvokeRequired) {
           return;
         }
 
-        // The equality check runs first. From another thread the assignment is posted to the UI
-        // thread and applies later.
+        // From another thread every assignment is posted to the UI thread and applies later, so
+        // a later one is never skipped while an earlier one waits.
         if (this.InvokeRequired) {
           this.BeginInvoke((System.Windows.Forms.MethodInvoker) (() => {
             text = value;
@@ -386,14 +386,14 @@ namespace UIKit.Controls.SkinV2
             if (_leftAlignIcon) {
               e.Graphics.DrawImage(hoverIcon, _iconLeftPadding + offset, textLeftMargin);
             } else {
-              e.Graphics.DrawImage(hoverIcon, width - _iconLeftPadding - _hoverIcon.Width, textLeftMargin);
+              e.Graphics.DrawImage(hoverIcon, width - _iconLeftPadding - _hoverIcon.Width + offset, textLeftMargin);
             }
           }
 
           // The separator is a border-coloured line with a translucent white line one pixel to its
           // right.
           if (_showIconSeperator && _icon != null) {
-            using (Pen borderPen = new Pen(_buttonStyle.BORDER)) {
+            using (Pen borderPen = new Pen(buttonStyle.BORDER)) {
               int lineX = 0;
               if (_leftAlignIcon) {
                 lineX = _icon.Width + ((_iconLeftPadding - 1) * 2) - 1;
@@ -465,6 +465,9 @@ namespace UIKit.Controls.SkinV2
     protected override void Dispose(bool disposing) {
       if (disposing && (components != null)) {
         components.Dispose();
+      }
+      if (disposing) {
+        _stringFormat.Dispose();
       }
       base.Dispose(disposing);
     }

@@ -36,7 +36,7 @@ namespace UIKit.Controls.SkinV2 {
 
         private void createImageCache() {
             try {
-                // The previous cache bitmap is replaced here without being disposed.
+                bgImageCache?.Dispose();
                 bgImageCache = new Bitmap(Width, Height);
                 Color lineColor = Color.FromArgb(180, 180, 191, 197);
                 using (Graphics g = Graphics.FromImage(bgImageCache)) {
@@ -102,8 +102,8 @@ namespace UIKit.Controls.SkinV2 {
         }
 
         /// <summary>
-        /// This hides the base Dispose() rather than overriding it; the cache is freed only when
-        /// callers hold a Panel-typed reference.
+        /// This hides the base Dispose() rather than overriding it; Dispose(bool) frees the cache
+        /// for callers that hold a base-typed reference.
         /// </summary>
         public void Dispose() {
             try {
@@ -122,6 +122,9 @@ namespace UIKit.Controls.SkinV2 {
         protected override void Dispose(bool disposing) {
             if (disposing && (components != null)) {
                 components.Dispose();
+            }
+            if (disposing) {
+                bgImageCache?.Dispose();
             }
             base.Dispose(disposing);
         }

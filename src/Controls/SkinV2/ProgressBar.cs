@@ -142,9 +142,9 @@ namespace UIKit.Controls.SkinV2
             get { return _colorThemeType; }
             set
             {
-                // Checked before marshalling, so setting the current theme posts nothing and
-                // rebuilds no brushes.
-                if (colorThemeType == value)
+                // On the UI thread, setting the current theme does nothing. From another thread
+                // every set is posted, so a later set is never skipped while an earlier one waits.
+                if (colorThemeType == value && !InvokeRequired)
                     return;
                 if (InvokeRequired)
                 {
@@ -196,6 +196,7 @@ namespace UIKit.Controls.SkinV2
 
             Graphics g = this.CreateGraphics();
             GraphicsUnit units = g.PageUnit;
+            g.Dispose();
 
             // Each brush draws its stripe bitmap through the theme's alpha matrix, so the stripes
             // are faint tints over the gradient.
@@ -270,9 +271,9 @@ namespace UIKit.Controls.SkinV2
         private void animatePattern()
         {
             if (animatingPatternDone == null)
-                animatingPatternDone = new ManualResetEvent(_animatePattern);
+                Interlocked.CompareExchange(ref animatingPatternDone, new ManualResetEvent(_animatePattern), null);
 
-            while(true)
+            while(!IsDisposed)
             {
                 // Blocks here while AnimatePattern is false.
                 animatingPatternDone.WaitOne();
@@ -362,9 +363,9 @@ namespace UIKit.Controls.SkinV2
         private void animateProgress()
         {
             if (animatingProgressDone == null)
-                animatingProgressDone = new ManualResetEvent(_animateProgress);
+                Interlocked.CompareExchange(ref animatingProgressDone, new ManualResetEvent(_animateProgress), null);
 
-            while (true)
+            while (!IsDisposed)
             {
                 animatingProgressDone.WaitOne();
                 Thread.Sleep(20);
@@ -789,7 +790,20 @@ namespace UIKit.Controls.SkinV2
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                refreshTimer.Dispose();
+                _primaryPatternBrush?.Dispose();
+                _secondaryPatternBrush?.Dispose();
+            }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                // Wakes both worker threads once IsDisposed is set, so their loops end.
+                noHandleDone.Set();
+                animatingPatternDone?.Set();
+                animatingProgressDone?.Set();
+            }
         }
 
         private void InitializeComponent()

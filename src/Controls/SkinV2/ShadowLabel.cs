@@ -27,6 +27,7 @@ namespace UIKit.Controls.SkinV2
     private Size _scaledTextBoundary;
     private float _scaleTextMinSize;
     private float _scaleTextMaxSize;
+    private Font _scaledFont;
 
     // Size adjust width and height
     private int _widthOffset = 6;
@@ -39,11 +40,11 @@ namespace UIKit.Controls.SkinV2
     public string text {
       get => _text;
       set {
-        if (_text == value) {
+        if (_text == value && !this.InvokeRequired) {
           return;
         }
 
-        // The equality check runs first, so repeating the same value does nothing. Otherwise the
+        // On the UI thread repeating the same value does nothing. From another thread every
         // assignment is posted to the UI thread and happens later, so _text still holds the old
         // value when the setter returns.
         if (this.InvokeRequired) {
@@ -271,13 +272,16 @@ namespace UIKit.Controls.SkinV2
 
       // Assigning Font calls updateSize, which resizes and invalidates, so another paint follows.
       // Comparing sizes to three decimals stops that from repeating once the fitted size is
-      // reached. Any exception is ignored and the current Font is used.
+      // reached. The scaled font it replaces is disposed, and ScaledFont may hand back the current
+      // Font itself, which is kept. Any exception is ignored and the current Font is used.
       if (scaleText) {
         try {
           Font scaledFont = ScaledFont(scaledTextBoundary, text, Font);
           if (Math.Round(Font.Size, 3) != Math.Round(scaledFont.Size, 3)) {
-            Font = scaledFont;
-          } else {
+            Font oldScaledFont = _scaledFont;
+            Font = _scaledFont = scaledFont;
+            oldScaledFont?.Dispose();
+          } else if (scaledFont != Font) {
             scaledFont.Dispose();
           }
         } catch (Exception) { }
@@ -353,6 +357,9 @@ namespace UIKit.Controls.SkinV2
     {
       if (disposing && components != null) {
         components.Dispose();
+      }
+      if (disposing) {
+        _stringFormat.Dispose();
       }
       base.Dispose(disposing);
     }

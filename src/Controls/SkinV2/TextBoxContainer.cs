@@ -74,8 +74,8 @@ namespace UIKit.Controls.SkinV2 {
         }
 
         private void TextBoxOnEnter(object sender, EventArgs eventArgs) {
-            // do not bother if no placeholder
-            if (String.IsNullOrEmpty(placeHolder)) {
+            // do not bother if no placeholder and no masking to turn on
+            if (String.IsNullOrEmpty(placeHolder) && !_usePasswordChar) {
                 return;
             }
 

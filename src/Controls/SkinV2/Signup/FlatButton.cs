@@ -15,6 +15,7 @@ namespace UIKit.Controls.SkinV2.Signup {
 
             label.MouseClick += delegate(object sender, MouseEventArgs args) {
                 // The label covers the button, so its clicks are re-raised as the button's own.
+                OnClick(args);
                 OnMouseClick(args);
             };
             label.MouseDown += delegate(object sender, MouseEventArgs args) {
