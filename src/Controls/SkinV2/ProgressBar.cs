@@ -527,22 +527,22 @@ namespace UIKit.Controls.SkinV2
                         e.Graphics.DrawLine(p, 0, 1, 0, barHeight);
 
                         //sub bar
-                        int barWidth2 = _progressBarWidth;
-                        int barWidth3 = _subBarWidth;
+                        int progressWidth = _progressBarWidth;
+                        int subProgressWidth = _subBarWidth;
                         // With animation on, the widths come from the animation thread's eased
                         // values rather than the targets.
                         if (_animateProgress)
                         {
-                            barWidth2 = (int)_animatedProgressWidth;
-                            barWidth3 = (int)_animatedSubProgressWidth;
+                            progressWidth = (int)_animatedProgressWidth;
+                            subProgressWidth = (int)_animatedSubProgressWidth;
                         }
 
-                        if (barWidth3 > 0)
+                        if (subProgressWidth > 0)
                         {
                             using (LinearGradientBrush lb = new LinearGradientBrush(new Point(0, 0), new Point(0, this.Height), _subBarColorTheme.BarGradientTopColor, _subBarColorTheme.BarGradientBottomColor))
                             {
                                 //lingrad brush
-                                e.Graphics.FillRectangle(lb, 0 + 1, 0, barWidth3, barHeight);
+                                e.Graphics.FillRectangle(lb, 0 + 1, 0, subProgressWidth, barHeight);
                             }
 
                             // Brushes are built lazily on first paint, because the default theme
@@ -556,29 +556,29 @@ namespace UIKit.Controls.SkinV2
                             _secondaryPatternBrush.TranslateTransform(patternOffset, 0.0F);
 
                             //pattern
-                            e.Graphics.FillRectangle(_secondaryPatternBrush, 0 + 2, 0 + 1, barWidth3 - 1, barHeight - 1);
+                            e.Graphics.FillRectangle(_secondaryPatternBrush, 0 + 2, 0 + 1, subProgressWidth - 1, barHeight - 1);
 
                             //draw top highlight
                             if (_subBarColorTheme.drawShadow)
                             {
                                 p.Color = Color.FromArgb(120, 255, 255, 255);
-                                e.Graphics.DrawLine(p, 0 + 2, 0 + 1, barWidth3 - 1, 0 + 1);
+                                e.Graphics.DrawLine(p, 0 + 2, 0 + 1, subProgressWidth - 1, 0 + 1);
                             }
 
                             //sub bar border
                             p.Color = _subBarColorTheme.BarBorderColor;
-                            e.Graphics.DrawRectangle(p, 0 + 1, 0, barWidth3, barHeight);
+                            e.Graphics.DrawRectangle(p, 0 + 1, 0, subProgressWidth, barHeight);
 
                             //shadows only
                             if (_subBarColorTheme.drawShadow)
                             {
                                 //draw bottom highlight
                                 p.Color = Color.FromArgb(160, 201, 201, 201);
-                                e.Graphics.DrawLine(p, 0 + 1, this.Height - 1, barWidth3, this.Height - 1);
+                                e.Graphics.DrawLine(p, 0 + 1, this.Height - 1, subProgressWidth, this.Height - 1);
 
                                 //draw right side arc-ish highlight
                                 p.Color = Color.FromArgb(140, 190, 190, 190);
-                                e.Graphics.DrawLine(p, barWidth3 + 2, 0 + 2, barWidth3 + 2, barHeight - 1);
+                                e.Graphics.DrawLine(p, subProgressWidth + 2, 0 + 2, subProgressWidth + 2, barHeight - 1);
                             }
                         }
 
@@ -586,12 +586,12 @@ namespace UIKit.Controls.SkinV2
                         //////////////////////////
                         //bar
                         //////////////////////////
-                        if (barWidth2 > 0)
+                        if (progressWidth > 0)
                         {
                             using (LinearGradientBrush lb = new LinearGradientBrush(new Point(0, 0), new Point(0, this.Height), _colorTheme.BarGradientTopColor, _colorTheme.BarGradientBottomColor))
                             {
                                 //lingrad brush
-                                e.Graphics.FillRectangle(lb, 0 + 1, 0, barWidth2, barHeight);
+                                e.Graphics.FillRectangle(lb, 0 + 1, 0, progressWidth, barHeight);
                             }
 
                             if (_primaryPatternBrush == null)
@@ -601,29 +601,29 @@ namespace UIKit.Controls.SkinV2
                             _primaryPatternBrush.TranslateTransform(this.patternOffset, 0.0F);
 
                             //pattern
-                            e.Graphics.FillRectangle(_primaryPatternBrush, 0 + 2, 0 + 1, barWidth2 - 1, barHeight - 1);
+                            e.Graphics.FillRectangle(_primaryPatternBrush, 0 + 2, 0 + 1, progressWidth - 1, barHeight - 1);
 
                             //draw top highlight
                             if (_colorTheme.drawShadow)
                             {
                                 p.Color = Color.FromArgb(120, 255, 255, 255);
-                                e.Graphics.DrawLine(p, 0 + 2, 0 + 1, barWidth2 - 1, 0 + 1);
+                                e.Graphics.DrawLine(p, 0 + 2, 0 + 1, progressWidth - 1, 0 + 1);
                             }
 
                             //primary bar border
                             p.Color = _colorTheme.BarBorderColor;
-                            e.Graphics.DrawRectangle(p, 0 + 1, 0, barWidth2, barHeight);
+                            e.Graphics.DrawRectangle(p, 0 + 1, 0, progressWidth, barHeight);
 
                             //shadows only
                             if (_colorTheme.drawShadow)
                             {
                                 //draw bottom highlight
                                 p.Color = Color.FromArgb(160, 201, 201, 201);
-                                e.Graphics.DrawLine(p, 0 + 1, this.Height - 1, barWidth2, this.Height - 1);
+                                e.Graphics.DrawLine(p, 0 + 1, this.Height - 1, progressWidth, this.Height - 1);
 
                                 //draw right side arc-ish highlight
                                 p.Color = Color.FromArgb(140, 190, 190, 190);
-                                e.Graphics.DrawLine(p, barWidth2 + 2, 0 + 2, barWidth2 + 2, barHeight - 1);
+                                e.Graphics.DrawLine(p, progressWidth + 2, 0 + 2, progressWidth + 2, barHeight - 1);
                             }
                         }
                     }
@@ -770,10 +770,10 @@ namespace UIKit.Controls.SkinV2
                 };
                 
                 ColorMatrix clrMatrix = new ColorMatrix(ptsArray);
-                ImageAttributes resizeAttrs = new ImageAttributes();
-                resizeAttrs.SetColorMatrix(clrMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+                ImageAttributes alphaAttrs = new ImageAttributes();
+                alphaAttrs.SetColorMatrix(clrMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
-                return resizeAttrs;
+                return alphaAttrs;
             }
         }
 
