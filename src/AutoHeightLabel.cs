@@ -38,8 +38,7 @@ namespace UIKit
         /// </summary>
         public int MeasureHeight()
         {
-            int ret = TextRenderer.MeasureText(this.Text, this.Font, this.Size, TextFormatFlags.WordBreak).Height;
-            return ret;
+            return TextRenderer.MeasureText(this.Text, this.Font, this.Size, TextFormatFlags.WordBreak).Height;
         }
     }
 }

@@ -65,7 +65,7 @@ namespace UIKit
         /// </summary>
         public float ProgressPercent
         {
-            get { return (float)_progressBar.Value / (float)_progressBar.Maximum; }
+            get { return (float)_progressBar.Value / _progressBar.Maximum; }
             set { _timer.Stop(); _progressBar.Value = (int)(_progressBar.Maximum * value); }
         }
     }

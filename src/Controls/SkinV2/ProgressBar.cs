@@ -719,9 +719,9 @@ namespace UIKit.Controls.SkinV2
 
                 // The scaled alpha is truncated and clamped to 0–255. For example, 120 × 0.1 gives
                 // 12.
-                ret.BarBorderColor = Color.FromArgb(safeAlpha((int)(ret.BarBorderColor.A * globalAlphaMultiplier)), (int)ret.BarBorderColor.R, (int)ret.BarBorderColor.G, (int)ret.BarBorderColor.B);
-                ret.BarGradientBottomColor = Color.FromArgb(safeAlpha((int)(ret.BarGradientBottomColor.A * globalAlphaMultiplier)), (int)ret.BarGradientBottomColor.R, (int)ret.BarGradientBottomColor.G, (int)ret.BarGradientBottomColor.B);
-                ret.BarGradientTopColor = Color.FromArgb(safeAlpha((int)(ret.BarGradientTopColor.A * globalAlphaMultiplier)), (int)ret.BarGradientTopColor.R, (int)ret.BarGradientTopColor.G, (int)ret.BarGradientTopColor.B);
+                ret.BarBorderColor = Color.FromArgb(safeAlpha((int)(ret.BarBorderColor.A * globalAlphaMultiplier)), ret.BarBorderColor.R, ret.BarBorderColor.G, ret.BarBorderColor.B);
+                ret.BarGradientBottomColor = Color.FromArgb(safeAlpha((int)(ret.BarGradientBottomColor.A * globalAlphaMultiplier)), ret.BarGradientBottomColor.R, ret.BarGradientBottomColor.G, ret.BarGradientBottomColor.B);
+                ret.BarGradientTopColor = Color.FromArgb(safeAlpha((int)(ret.BarGradientTopColor.A * globalAlphaMultiplier)), ret.BarGradientTopColor.R, ret.BarGradientTopColor.G, ret.BarGradientTopColor.B);
 
                 return ret;
             }
@@ -745,9 +745,9 @@ namespace UIKit.Controls.SkinV2
 
                 if (globalAlphaMultiplier != 1f)
                 {
-                    ret.BarBorderColor = Color.FromArgb(safeAlpha((int)(ret.BarBorderColor.A * globalAlphaMultiplier)), (int)ret.BarBorderColor.R, (int)ret.BarBorderColor.G, (int)ret.BarBorderColor.B);
-                    ret.BarGradientBottomColor = Color.FromArgb(safeAlpha((int)(ret.BarGradientBottomColor.A * globalAlphaMultiplier)), (int)ret.BarGradientBottomColor.R, (int)ret.BarGradientBottomColor.G, (int)ret.BarGradientBottomColor.B);
-                    ret.BarGradientTopColor = Color.FromArgb(safeAlpha((int)(ret.BarGradientTopColor.A * globalAlphaMultiplier)), (int)ret.BarGradientTopColor.R, (int)ret.BarGradientTopColor.G, (int)ret.BarGradientTopColor.B);
+                    ret.BarBorderColor = Color.FromArgb(safeAlpha((int)(ret.BarBorderColor.A * globalAlphaMultiplier)), ret.BarBorderColor.R, ret.BarBorderColor.G, ret.BarBorderColor.B);
+                    ret.BarGradientBottomColor = Color.FromArgb(safeAlpha((int)(ret.BarGradientBottomColor.A * globalAlphaMultiplier)), ret.BarGradientBottomColor.R, ret.BarGradientBottomColor.G, ret.BarGradientBottomColor.B);
+                    ret.BarGradientTopColor = Color.FromArgb(safeAlpha((int)(ret.BarGradientTopColor.A * globalAlphaMultiplier)), ret.BarGradientTopColor.R, ret.BarGradientTopColor.G, ret.BarGradientTopColor.B);
                 }
 
                 ret.patternAttributes = getAlphaAttrs(newPatternAlpha);
