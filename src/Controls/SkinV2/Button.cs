@@ -369,24 +369,24 @@ namespace UIKit.Controls.SkinV2
 
           // While pressed, the icon and text move one pixel to show the press.
           float offset = (mouseDown) ? 1 : 0;
-          float textLeftMargin = offset + 1;
+          float iconTop = offset + 1;
 
           // Draw Icons
           if ((icon != null && !hoverState) || (_hoverIcon == null && icon != null)) {
-            textLeftMargin += (height - _icon.Height) / 2;
+            iconTop += (height - _icon.Height) / 2;
 
             if (_leftAlignIcon) {
-              e.Graphics.DrawImage(icon, _iconLeftPadding + offset, textLeftMargin);
+              e.Graphics.DrawImage(icon, _iconLeftPadding + offset, iconTop);
             } else {
-              e.Graphics.DrawImage(icon, width - _iconLeftPadding - icon.Width + offset, textLeftMargin);
+              e.Graphics.DrawImage(icon, width - _iconLeftPadding - icon.Width + offset, iconTop);
             }
           } else if (hoverState && hoverIcon != null) {
-            textLeftMargin += (height - _hoverIcon.Height) / 2;
+            iconTop += (height - _hoverIcon.Height) / 2;
 
             if (_leftAlignIcon) {
-              e.Graphics.DrawImage(hoverIcon, _iconLeftPadding + offset, textLeftMargin);
+              e.Graphics.DrawImage(hoverIcon, _iconLeftPadding + offset, iconTop);
             } else {
-              e.Graphics.DrawImage(hoverIcon, width - _iconLeftPadding - _hoverIcon.Width + offset, textLeftMargin);
+              e.Graphics.DrawImage(hoverIcon, width - _iconLeftPadding - _hoverIcon.Width + offset, iconTop);
             }
           }
 
@@ -408,30 +408,30 @@ namespace UIKit.Controls.SkinV2
           }
 
           // Draw Text
-          float textwidth = 0f;
+          float textLeft = 0f;
 
           if (_icon != null) {
             if (_leftAlignIcon) {
               // The text starts after the icon and both paddings. Example: padding 8 and a
               // 16-pixel icon give 32, plus the press offset.
-              textwidth = (_iconLeftPadding << 1) + _icon.Width;
+              textLeft = (_iconLeftPadding << 1) + _icon.Width;
             } else {
-              textwidth = 1;
+              textLeft = 1;
             }
           }
 
-          textwidth += offset;
+          textLeft += offset;
 
           float stringWidth = 0f;
 
           if (_leftAlignIcon) {
-            stringWidth = width - textwidth + offset;
+            stringWidth = width - textLeft + offset;
           } else {
             stringWidth = width - (_iconLeftPadding << 1) - (_icon == null ? 0 : _icon.Width);
           }
 
-          RectangleF stringRectangle = new RectangleF(textwidth, offset, stringWidth, this.Height);
-          RectangleF shadowRectangle = new RectangleF(textwidth + 1, offset + 1, stringWidth, this.Height);
+          RectangleF stringRectangle = new RectangleF(textLeft, offset, stringWidth, this.Height);
+          RectangleF shadowRectangle = new RectangleF(textLeft + 1, offset + 1, stringWidth, this.Height);
 
           e.Graphics.TextRenderingHint = TextHint.getRenderHint();
           e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
