@@ -123,8 +123,7 @@ namespace UIKit.Controls.SkinV2 {
         }
 
         private void textBox_KeyUp(object sender, KeyEventArgs e) {
-            // Both operands test Return, so only the Enter key raises enterKeyPressed.
-            if ((e.KeyCode == Keys.Return) || (e.KeyCode == Keys.Return)) {
+            if (e.KeyCode == Keys.Return) {
                 OnEnterKeyPressed();
             }
         }
